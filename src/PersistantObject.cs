@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// Only the first instance survives scene loads; later copies destroy themselves. The flag is
+/// static and is never reset.
+/// </summary>
+public class PersistantObject : MonoBehaviour
+{
+	private static bool created = false;
+	
+	void OnEnable()
+	{
+		// Runs on every enable, so re-enabling the kept object does not destroy it.
+		if (!created) {
+			DontDestroyOnLoad(gameObject);
+			created = true;
+		} else {
+			Destroy(gameObject);
+		}
+	}
+}
