@@ -37,6 +37,7 @@ public class GPGServiceController :MonoBehaviour {
 				LogManager.DebugMessage("Login Success : " + success);
 				if(success){
 					isAuthenticated = true;
+					CheckForAchievementCompletion();
 				}else{
 					isAuthenticated = false;
 					// Any failure counts as declined, so later Start calls skip sign-in too.

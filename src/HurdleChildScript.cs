@@ -66,7 +66,7 @@ public class HurdleChildScript : MonoBehaviour {
                 Invoke ("resetHurdle", 1f);
             }
             else {
-                GUIManagerScript.instance.OnPlayerCrash();
+                checkBallStatus(collisionInfo.transform.GetComponent<OwnPlayer>());
             }
         }
     }

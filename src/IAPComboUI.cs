@@ -156,6 +156,8 @@ public class IAPComboUI : MonoBehaviourGUI
         IAP.purchaseConsumableProduct(productId, didSucceed =>
         {
             LogManager.DebugMessage("purchasing product " + productId + " result: " + didSucceed);
+            if (didSucceed)
+                purchasedProduct(productId);
         });
 
     }
@@ -167,6 +169,8 @@ public class IAPComboUI : MonoBehaviourGUI
         IAP.purchaseConsumableProduct(productId, didSucceed =>
         {
             LogManager.DebugMessage("purchasing product " + productId + " result: " + didSucceed);
+            if (didSucceed)
+                purchasedProduct(productId);
         });
     }
 
@@ -177,6 +181,8 @@ public class IAPComboUI : MonoBehaviourGUI
         IAP.purchaseConsumableProduct(productId, didSucceed =>
         {
             LogManager.DebugMessage("purchasing product " + productId + " result: " + didSucceed);
+            if (didSucceed)
+                purchasedProduct(productId);
         });
     }
 

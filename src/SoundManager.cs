@@ -41,8 +41,8 @@ public class SoundManager : MonoBehaviour
 		if (!GameObject.Find("GoogleAnalytics")) {
 			GameObject innerObj = Instantiate(analyticsPrefab) as GameObject;
 			innerObj.name = "GoogleAnalytics";
-			// This takes the component from the prefab, not from innerObj.
-			analytics = analyticsPrefab.GetComponent<GoogleAnalyticsV3>();
+			// The session runs on the copy just made, not on the prefab.
+			analytics = innerObj.GetComponent<GoogleAnalyticsV3>();
 			analytics.StartSession();
 		}
 	}

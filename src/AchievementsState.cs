@@ -1,0 +1,5 @@
+public enum AchievementsState
+{
+	Unachieved = 0,
+	Achieved = 1
+}

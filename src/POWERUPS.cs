@@ -1,0 +1,7 @@
+public enum POWERUPS
+{
+	UNBREAK,
+	SHRINK,
+	SLOW,
+	MAGNET
+}
