@@ -146,7 +146,7 @@ public static class Levels
 		gm.player = balls[0].transform;
 
 		GUIManagerScript gui = Obj("GUIManager").AddComponent<GUIManagerScript>();
-		gm.pauseButton = Button("PauseButton", gui, "OnPause", null);
+		gm.pauseButton = Button("PauseButton", gui, "OnPause", gm.scoreBar);
 		gm.pauseButton.SetActive(false);
 		gui.pausePanel = Obj("PausePanel", gui.gameObject, active: false);
 		Button("ResumeButton", gui, "OnResume", gui.pausePanel);

@@ -14,7 +14,11 @@ public static class Program
 		Start();
 		string line;
 		while ((line = Console.ReadLine()) != null) {
-			Command(line);
+			try {
+				Command(line);
+			} catch (SystemException) {
+				Command("help");
+			}
 		}
 	}
 

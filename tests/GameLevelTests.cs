@@ -137,6 +137,16 @@ public class GameLevelTests : GameTest
 	}
 
 	[Fact]
+	public void TheSpeedClimbsAfterThreeHundredTicks()
+	{
+		StartRun();
+		Steer(29);
+		Assert.Equal(-0.15f, Constant.SPEED_COUNT);
+		Steer(10);
+		Assert.True(Constant.SPEED_COUNT < -0.16f);
+	}
+
+	[Fact]
 	public void ABonusPathComesFiftyToNinetyNineSecondsIn()
 	{
 		StartRun();
@@ -160,7 +170,10 @@ public class GameLevelTests : GameTest
 		Assert.Equal("0", Text("GameOverStars"));
 		Assert.False(Ball.gameObject.activeSelf);
 		Assert.Contains("[ads] Chartboost interstitial shown", Run("tap PlayAgainButton", "wait 0.1", "tap TapToStartButton", "wait 10"));
+		int coins = DataManager.getTotalCoins();
 		Assert.Contains("[ads] AdColony video shown", Run("tap PlayAgainButton", "wait 0.1", "tap TapToStartButton", "wait 10"));
+		Assert.Equal(coins + int.Parse(Text("GameOverStars")), DataManager.getTotalCoins());
+		Assert.False(GameObject.Find("PauseButton"));
 	}
 
 	[Fact]

@@ -14,11 +14,13 @@ public abstract class GameTest : IDisposable
 {
 	readonly StringWriter output = new StringWriter();
 	readonly TextWriter console = Console.Out;
+	readonly string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid());
 
 	protected GameTest()
 	{
 		Console.SetOut(output);
-		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
+		Directory.CreateDirectory(prefs);
+		PlayerPrefs.path = Path.Combine(prefs, "playerprefs.txt");
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		Prime31.IAP.testAnswersPaid = false;
 		UnityEngine.Random.InitState(7);
@@ -95,5 +97,6 @@ public abstract class GameTest : IDisposable
 	public void Dispose()
 	{
 		Console.SetOut(console);
+		Directory.Delete(prefs, true);
 	}
 }

@@ -15,12 +15,10 @@ namespace UnityEngine
 
 		public virtual string name { get { return objectName; } set { objectName = value; } }
 
-		// A destroyed object equals null and is false, as in the engine.
+		// A destroyed object equals null and is false, as in the engine; Equals stays by reference.
 		public static implicit operator bool(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }
 		public static bool operator ==(Object a, Object b) { return (!a && !b) || (a && ReferenceEquals(a, b)); }
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public override bool Equals(object o) { return o is Object other ? this == other : o == null && !this; }
-		public override int GetHashCode() { return id; }
 		public override string ToString() { return name; }
 
 		public static Object Instantiate(Object original) { return EnginePlayer.Instantiate(original, null); }
