@@ -12,8 +12,17 @@ public class RevMob
 		return new RevMob();
 	}
 
-	public RevMobBanner CreateBanner() { return new RevMobBanner(); }
-	public RevMobFullscreen CreateFullscreen() { return new RevMobFullscreen(); }
+	public RevMobBanner CreateBanner()
+	{
+		Console.WriteLine("[ads] RevMob banner loaded");
+		return new RevMobBanner();
+	}
+
+	public RevMobFullscreen CreateFullscreen()
+	{
+		Console.WriteLine("[ads] RevMob interstitial loaded");
+		return new RevMobFullscreen();
+	}
 }
 
 public class RevMobBanner

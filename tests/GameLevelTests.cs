@@ -61,7 +61,8 @@ public class GameLevelTests : GameTest
 		Assert.True(piece.GetComponent<Rigidbody2D>().velocity.x > 0);
 		Run("wait 1");
 		Assert.False(hurdle);
-		Run("wait 4");
+		Steer(4);
+		Assert.False(Game.isGameOver);
 		Assert.False(Game.isUnbreakable);
 		Assert.False(GameObject.Find("PowerTimer"));
 	}

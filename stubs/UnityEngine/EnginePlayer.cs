@@ -211,7 +211,11 @@ namespace UnityEngine
 
 		internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine, string name)
 		{
-			if (routine == null || !owner.gameObject.activeInHierarchy) {
+			if (routine == null) {
+				return null;
+			}
+			if (!owner.gameObject.activeInHierarchy) {
+				Debug.Log("Coroutine couldn't be started because " + owner.name + " is inactive");
 				return null;
 			}
 			var r = new Coroutine { owner = owner, routine = routine, name = name };
