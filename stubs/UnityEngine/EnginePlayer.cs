@@ -328,21 +328,14 @@ namespace UnityEngine
 
 		static void Physics()
 		{
-			var colliders = new List<Collider2D>();
-			foreach (GameObject go in scene.ToArray()) {
-				if (!go.activeInHierarchy) {
-					continue;
-				}
-				Rigidbody2D body = go.GetComponent<Rigidbody2D>();
-				if (body) {
-					go.transform.position += (Vector3)(body.velocity * Time.deltaTime);
-				}
-				colliders.AddRange(go.components.OfType<Collider2D>().Where(c => c.enabled));
+			foreach (Rigidbody2D body in Find<Rigidbody2D>(false)) {
+				body.transform.position += (Vector3)(body.velocity * Time.deltaTime);
 			}
+			Collider2D[] colliders = ActiveColliders();
 			var overlapping = new HashSet<long>();
 			var entered = new List<(Collider2D, Collider2D)>();
-			for (int i = 0; i < colliders.Count; i++) {
-				for (int j = i + 1; j < colliders.Count; j++) {
+			for (int i = 0; i < colliders.Length; i++) {
+				for (int j = i + 1; j < colliders.Length; j++) {
 					Collider2D a = colliders[i], b = colliders[j];
 					if (a.gameObject == b.gameObject || !Physics2D.Overlap(a.Shape(), b.Shape())) {
 						continue;
@@ -373,9 +366,6 @@ namespace UnityEngine
 			}
 		}
 
-		internal static IEnumerable<Collider2D> ActiveColliders()
-		{
-			return scene.Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<Collider2D>()).Where(c => c.enabled).ToArray();
-		}
+		internal static Collider2D[] ActiveColliders() { return Find<Collider2D>(false).Where(c => c.enabled).ToArray(); }
 	}
 }
