@@ -213,9 +213,10 @@ public static class Levels
 	static GameObject[] StoreRow(StoreManager store, string power, string message, out GameObject max, out GameObject coin, out tk2dTextMesh price)
 	{
 		GameObject row = Obj(power, store.gameObject);
-		Button(power + "Button", store, message, row);
 		max = Obj(power + "Max", row, active: false);
 		coin = Obj(power + "Coin", row);
+		// The row's coin is what the finger taps; it hides at max, so a maxed row takes no tap.
+		Button(power + "Button", store, message, coin);
 		price = Text(power + "Price", row, "500");
 		return Enumerable.Range(1, 4).Select(i => Obj(power + "Bar" + i, row, active: false)).ToArray();
 	}

@@ -33,6 +33,8 @@ public class GUIManagerScript : MonoBehaviour
 		Constant.orignalSpeed = Constant.SPEED_COUNT;
 		Constant.SPEED_COUNT = 0;
 		GameManagerScript.instance.pauseGame();
+		// The open panel covers the pause button; startResumeCounter enables it again at GO.
+		GameManagerScript.instance.pauseButton.GetComponent<tk2dButton>().enabled = false;
 		pausePanel.SetActive(true);
 	}
 

@@ -118,7 +118,7 @@ public class GameLevelTests : GameTest
 	public void PauseStopsScoreAndHurdlesAndResumeCountsDown()
 	{
 		StartRun();
-		Run("wait 1", "tap PauseButton");
+		Run("wait 1", "tap PauseButton", "tap PauseButton");
 		float y = Game.allHurdles[0].transform.position.y;
 		Run("wait 2");
 		Assert.Equal("10", Text("ScoreDisplay"));

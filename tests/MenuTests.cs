@@ -60,6 +60,7 @@ public class MenuTests : GameTest
 			Assert.True(GameObject.Find(power + "Max"));
 			Assert.False(GameObject.Find(power + "Price"));
 			Assert.False(GameObject.Find(power + "Coin"));
+			Assert.Contains("no button " + power + "Button on screen", Run("tap " + power + "Button"));
 		}
 		Assert.Equal("0", Text("PanelCoins"));
 		for (int i = 25; i <= 29; i++) {
