@@ -112,6 +112,7 @@ public class GameManagerScript : MonoBehaviour {
 		resumeCounter.gameObject.SetActive(false);
 		stars.text = "0";
 		scoreDigit = timerCounter = gameTimer = 0;
+		isHighScoreDisplayed = false;
 		isGameStarted = isGameOver = isSlow = isPower = isTransition = isBonusPath = false;
 		isCoin = true;
 		scoreBar.GetComponent<SpriteRenderer>().sprite = DataManager.getTransformAccordingToTheme(scoreBar);
@@ -659,6 +660,8 @@ public class GameManagerScript : MonoBehaviour {
 		StopCoroutine("incrementSeconds");
 		StopCoroutine("setTimer");
 		StopCoroutine("setGameTimer");
+		CancelInvoke("setPower");
+		CancelInvoke("setBonusPath");
 			
 		Invoke("DisplayAds", 0.4f);
         Social.ReportScore(scoreDigit, GPGServiceController._leaderboardID, (bool success) => {
@@ -938,7 +941,7 @@ public class GameManagerScript : MonoBehaviour {
     {
 		yield return new WaitForSeconds(1);
 		gameTimer++;
-		StartCoroutine(setGameTimer());
+		StartCoroutine("setGameTimer");
 	}
 
 	public bool IsSaveMeShown

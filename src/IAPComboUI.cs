@@ -54,6 +54,7 @@ public class IAPComboUI : MonoBehaviourGUI
         {
             LogManager.DebugMessage("Product list received ");
             Utils.logObject(productList);
+            requestingProducts = false;
             if (null != productList)
             {
                 productsReceived = true;

@@ -269,9 +269,8 @@ public class OwnPlayer : MonoBehaviour
 		
 		yield return new WaitForSeconds(1f);
 		
-		// The count ends only on exact equality, so a shrink time of zero or less never ends the
-		// loop.
-		if (DataManager.getShrinkTime() - powerUpTimer != 0) {
+		// The count ends once it reaches the time, also when a second power-up advances it past.
+		if (DataManager.getShrinkTime() - powerUpTimer > 0) {
 			StartCoroutine(unshrinkPlayer());
 		} else {
 			
@@ -304,7 +303,7 @@ public class OwnPlayer : MonoBehaviour
 
 		yield return new WaitForSeconds(1f);
 		
-		if (DataManager.GetMagnetTime() - powerUpTimer != 0) {
+		if (DataManager.GetMagnetTime() - powerUpTimer > 0) {
 			StartCoroutine(SetCoinMagnetFalse());
 		} else {
 			GameManagerScript.instance.isCoinMagnet = false;
@@ -341,7 +340,7 @@ public class OwnPlayer : MonoBehaviour
 			fireParticle.particleEmitter.emit = false;
 		}
 
-		if (DataManager.getUnbreackTime() - powerUpTimer != 0) {
+		if (DataManager.getUnbreackTime() - powerUpTimer > 0) {
 			StartCoroutine(SetPlayerBreakable());
 		} else {
 			GameManagerScript.instance.isUnbreakable = false;
@@ -389,7 +388,7 @@ public class OwnPlayer : MonoBehaviour
 		yield return new WaitForSeconds (1f);
 		
 		LogManager.DebugMessage("Timer Remain  : " + (DataManager.getSlowTime() - powerUpTimer));
-		if (DataManager.getSlowTime() - powerUpTimer != 0) {
+		if (DataManager.getSlowTime() - powerUpTimer > 0) {
 			StartCoroutine(ResetOriginalSpeed());
 		} else {
 			GameManagerScript.instance.isSlow = false;

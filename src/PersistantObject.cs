@@ -8,9 +8,9 @@ public class PersistantObject : MonoBehaviour
 {
 	private static bool created = false;
 	
-	void OnEnable()
+	void Awake()
 	{
-		// Runs on every enable, so re-enabling the kept object does not destroy it.
+		// Runs once per object, so re-enabling the kept object does not destroy it.
 		if (!created) {
 			DontDestroyOnLoad(gameObject);
 			created = true;

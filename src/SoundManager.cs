@@ -32,8 +32,11 @@ public class SoundManager : MonoBehaviour
 
 	void Awake()
 	{
-		// Every new instance takes over the static, and nothing destroys duplicates, so loading a
-		// scene that holds one again adds another persistent copy.
+		// Loading a scene that holds one again keeps the first persistent copy and drops the new one.
+		if (instance) {
+			Destroy(gameObject);
+			return;
+		}
 		instance = this;
 		DontDestroyOnLoad(gameObject);
 		

@@ -109,7 +109,7 @@ public class StoreManager : MonoBehaviour
 
 	/// <summary>
 	/// Only unbreak, slow and shrink are compared here. The result is the price of the step for
-	/// whichever of these has the fewest steps bought.
+	/// whichever of these has the fewest steps bought, or 0 once all three are maxed.
 	/// </summary>
 	int getMinimumUpgradeValue ()
 	{
@@ -133,8 +133,8 @@ public class StoreManager : MonoBehaviour
 
 		temp = temp / timeToUpdate;
 		// The index is the step count of the least upgraded power-up. If all three are at four
-		// steps it is 4, one past the end of coinsToDiduct.
-		return coinsToDiduct [temp] ;
+		// steps nothing is left to buy, and the price is 0.
+		return temp < coinsToDiduct.Length ? coinsToDiduct [temp] : 0;
 	}
 
 	/// <summary>

@@ -79,6 +79,14 @@ public class GameLevelTests : GameTest
 		Assert.False(Game.isGameOver);
 		Assert.False(Game.isShrink);
 		Assert.Equal(1, Ball.localScale.x, 2);
+		// A second power-up advances the shared count past the first one's time.
+		DataManager.updateUnbreackTime(10);
+		Drop(Game.powers[0]);
+		Run("wait 1.5");
+		Drop(Game.powers[1]);
+		Steer(11);
+		Assert.False(Game.isShrink);
+		Assert.False(Game.isUnbreakable);
 	}
 
 	[Fact]
@@ -153,6 +161,7 @@ public class GameLevelTests : GameTest
 		StartRun();
 		float start = Time.time;
 		while (!GameObject.Find("BonusPath(Clone)")) {
+			Assert.False(Game.isGameOver);
 			Steer(1);
 		}
 		float at = Time.time - start;
@@ -170,6 +179,8 @@ public class GameLevelTests : GameTest
 		Assert.Contains("[social] score " + Text("GameOverScore") + " reported to leaderboard YOUR_LEADERBOARD_ID", crash);
 		Assert.Equal("0", Text("GameOverStars"));
 		Assert.False(Ball.gameObject.activeSelf);
+		Run("wait 100");
+		Assert.False(GameObject.Find("BonusPath(Clone)"));
 		Assert.Contains("[ads] Chartboost interstitial shown", Run("tap PlayAgainButton", "wait 0.1", "tap TapToStartButton", "wait 10"));
 		int coins = DataManager.getTotalCoins();
 		Assert.Contains("[ads] AdColony video shown", Run("tap PlayAgainButton", "wait 0.1", "tap TapToStartButton", "wait 10"));
@@ -196,11 +207,16 @@ public class GameLevelTests : GameTest
 	[Fact]
 	public void PlayAgainAndHomeLoadTheirLevels()
 	{
+		GameObject ads = GameObject.FindGameObjectWithTag("AdsController");
+		ads.SetActive(false);
+		ads.SetActive(true);
 		StartRun();
 		Run("wait 10", "tap PlayAgainButton", "wait 0.1");
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.False(Game.isGameStarted);
 		Run("tap TapToStartButton", "tap PauseButton", "tap PauseHomeButton", "wait 0.1");
 		Assert.Equal(0, Application.loadedLevel);
+		Assert.Same(ads, GameObject.FindGameObjectWithTag("AdsController"));
+		Assert.Single(Object.FindObjectsOfType<SoundManager>());
 	}
 }

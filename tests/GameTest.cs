@@ -77,7 +77,7 @@ public abstract class GameTest : IDisposable
 	/// <summary>A finger below the ball keeps it in the gap of the next hurdle, frame by frame.</summary>
 	protected string Steer(float seconds)
 	{
-		string printed = Run("touch 0 -12");
+		string printed = Run("touch " + Ball.position.x + " -12");
 		for (int i = (int)(seconds * 60); i > 0 && Ball.gameObject.activeSelf; i--) {
 			Hurdle_Script next = Game.allHurdles.Where(h => h && h.transform.position.y > Ball.position.y - 2.5f).OrderBy(h => h.transform.position.y).FirstOrDefault();
 			printed += Run("move " + (next ? next.coinPosition.position.x : Ball.position.x) + " -12");

@@ -30,6 +30,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in scene) {
 				go.destroyed = true;
+				go.components.ForEach(c => c.destroyed = true);
 			}
 			scene.Clear();
 			routines.Clear();
