@@ -313,8 +313,8 @@ public class GameManagerScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Rescheduling here makes bonus paths repeat for the whole run until pauseGame cancels the
-	/// Invoke.
+	/// Rescheduling here makes bonus paths repeat for the whole run until pauseGame or gameOver
+	/// cancels the Invoke.
 	/// </summary>
 	void setBonusPath()
     {
