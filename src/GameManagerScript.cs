@@ -905,13 +905,13 @@ public class GameManagerScript : MonoBehaviour {
 		StartCoroutine(setColorAlphaOnPowerMessage(alpha));
 
 		float i = 0.0f;
-		Vector3 fromPos = new Vector3(1, 1, 1);
-		Vector3 toPos = new Vector3(3, 3, 1);
+		Vector3 fromScale = new Vector3(1, 1, 1);
+		Vector3 toScale = new Vector3(3, 3, 1);
 
 		while (i < 1.0)
         {
 			i += 0.5f * Time.deltaTime;
-			resumeCounter.gameObject.transform.localScale = Vector3.Lerp(fromPos, toPos, i);
+			resumeCounter.gameObject.transform.localScale = Vector3.Lerp(fromScale, toScale, i);
 			yield return 0;
 		}
 		resumeCounter.gameObject.transform.localScale = new Vector3(2, 2, 1);

@@ -24,9 +24,9 @@ public class Utility : MonoBehaviour
 		
 		double[] recognitionList = { System.Math.Round(3.0 / 2, 2), System.Math.Round(16.0f / 9, 2), System.Math.Round(1.7066667f, 2), System.Math.Round(8.0f / 5, 2), System.Math.Round(4.0f / 3, 2) }; 
 		
-		double aspectRatioDistance = recognitionList[0];
+		double nearestAspectRatio = recognitionList[0];
 		
-		double minDistance = Mathf.Abs((float)aspectRatio - (float)aspectRatioDistance);
+		double minDistance = Mathf.Abs((float)aspectRatio - (float)nearestAspectRatio);
 		int minDistanceIndex = 0;
 		
 		for (int i = 1; i < recognitionList.Length; i++) {
@@ -36,7 +36,7 @@ public class Utility : MonoBehaviour
 			// A strict comparison means a tie keeps the earlier index.
 			if (tempDistance < minDistance) {
 				minDistance = tempDistance;
-				aspectRatioDistance = recognitionList[i];
+				nearestAspectRatio = recognitionList[i];
 				minDistanceIndex = i;
 			}
 		}
@@ -59,8 +59,8 @@ public class Utility : MonoBehaviour
 			aspectRatio = System.Math.Round(((Screen.height * 1.0f) / (Screen.width)), 2);
 		}
 		
-		double mm = 1.85546875;
-		double deviceAspectDistance = System.Math.Abs(aspectRatio - mm);
+		double designAspectRatio = 1.85546875;
+		double deviceAspectDistance = System.Math.Abs(aspectRatio - designAspectRatio);
 		
 		if (deviceAspectDistance > margin) {
 			return false;
