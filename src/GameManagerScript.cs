@@ -452,7 +452,7 @@ public class GameManagerScript : MonoBehaviour {
         if (scoreDigit > DataManager.getArcadeModeHighScore())
         {
             isHighScoreDisplayed = true;
-           GameObject highScoreEx = Instantiate(highScorePrefab,new Vector3(0,15,0),Quaternion.identity) as GameObject;
+           Instantiate(highScorePrefab,new Vector3(0,15,0),Quaternion.identity);
         }
     }
 

@@ -45,7 +45,7 @@ public class OwnPlayer : MonoBehaviour
 		if (!GameManagerScript.instance.isGamePaused) {
 			// Spin speed follows the global speed, so the slow-down power-up also slows the
 			// rotation; the spin stops while paused.
-			transform.RotateAround(transform.position, Vector3.right, (float)(Mathf.Abs((Constant.SPEED_COUNT) * 20)));
+			transform.RotateAround(transform.position, Vector3.right, Mathf.Abs(Constant.SPEED_COUNT * 20));
 		}
 	}
 	
@@ -361,7 +361,7 @@ public class OwnPlayer : MonoBehaviour
 	IEnumerator resetOrignalSpeed()
 	{
 		GameManagerScript.instance.setPowerTimer(DataManager.getSlowTime(), "SLOW DOWN");
-		yield return new WaitForSeconds((float)(DataManager.getSlowTime() - 2));
+		yield return new WaitForSeconds(DataManager.getSlowTime() - 2);
 		
 		GameManagerScript.instance.resetSpeed(orignalSpeed);
 		GameManagerScript.instance.powerTimer.gameObject.SetActive(false);

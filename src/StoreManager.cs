@@ -143,8 +143,6 @@ public class StoreManager : MonoBehaviour
 	/// </summary>
 	int getPowerUpgradeValue (POWERUPS power)
 	{
-
-		int temp = 0;
 		switch (power) {
 		case POWERUPS.UNBREAK :
 			if (DataManager.getUnbreackTime() == 5) {
